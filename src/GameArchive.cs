@@ -42,8 +42,8 @@ public class GameArchive : MonoBehaviour
     private string DOUBLE_CASH = "DOUBLE_CASH";
     private FRAMERATE m_CurrentTargetFps = FRAMERATE.FPS_60;
     private QUALITY m_CurrentQuality = QUALITY.High;
-    private RANDOM_SUPPORT m_CurrentSuppport = RANDOM_SUPPORT.Stable;
-    private SHIP_TYPE m_CurrentShipType = SHIP_TYPE.Cepheus;
+    private RANDOM_SUPPORT m_CurrentSuppport = RANDOM_SUPPORT.None;
+    private SHIP_TYPE m_CurrentShipType = SHIP_TYPE.None;
     private float m_CurrentGameSpeed = 1.0f;
 
     [SerializeField] private string m_PlayerName;

@@ -366,7 +366,7 @@ public class MainFlow : StateObjectBase<MainFlow, MainFlow.State>
 						MainManager.I.PlayRandomMusic();
 						MainManager.I.UpdateStageRate();
 					}
-					else if (GameArchive.I.CurrentDifficulty == DIFFICULTY.Easy && MainManager.I.CurrentStageNo > CommonDefine.EASY_END_STAGE)
+					else if (GameArchive.I.CurrentDifficulty == DIFFICULTY.SpaceTrucker && MainManager.I.CurrentStageNo > CommonDefine.EASY_END_STAGE)
 					{
 						Owner.ChangeState(State.Result);
 					}

@@ -83,7 +83,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
 
         // While a module is attached, the panel does not open and the dock goes straight back to
         // Wait.
-        if (GameArchive.I.CurrentSupport != RANDOM_SUPPORT.NONE)
+        if (GameArchive.I.CurrentSupport != RANDOM_SUPPORT.None)
         {
             SoundMgr.I.PlaySe(SeType.Button_NoAct, 1.0f, 1.0f);
             DockFlow.I.ChangeState(DockFlow.State.Wait);

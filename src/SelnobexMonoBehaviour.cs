@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//共通の基底クラス
+public class SelnobexMonoBehaviour : MonoBehaviour
+{
+}

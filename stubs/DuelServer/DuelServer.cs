@@ -1,0 +1,72 @@
+// Plain stand-in for the duel server (not rebuilt): an in-process room that relays what one player
+// sends to the other players in it, tells who is in it, and lets a player leave.
+using System.Collections.Generic;
+
+public static class DuelServer
+{
+    private const int ROOM_SIZE = 2;
+    private static readonly List<List<DuelClient>> s_Rooms = new List<List<DuelClient>>();
+
+    /// <summary>Joins the first room with a free seat, or opens a new one.</summary>
+    public static DuelClient Join(string player)
+    {
+        s_Rooms.RemoveAll(r => r.Count == 0);
+        List<DuelClient> room = s_Rooms.Find(r => r.Count < ROOM_SIZE);
+        if (room == null)
+        {
+            room = new List<DuelClient>();
+            s_Rooms.Add(room);
+        }
+        DuelClient client = new DuelClient(player, room);
+        room.Add(client);
+        return client;
+    }
+
+    public static void Reset()
+    {
+        s_Rooms.Clear();
+    }
+}
+
+public class DuelClient
+{
+    private readonly List<DuelClient> m_Room;
+    private readonly Queue<string> m_Inbox = new Queue<string>();
+
+    public string Player { get; }
+    public bool IsIn { get { return m_Room.Contains(this); } }
+
+    internal DuelClient(string player, List<DuelClient> room)
+    {
+        Player = player;
+        m_Room = room;
+    }
+
+    /// <summary>The names of the players in the room, this one included.</summary>
+    public List<string> Players
+    {
+        get { return m_Room.ConvertAll(c => c.Player); }
+    }
+
+    public void Send(string message)
+    {
+        if (!IsIn) return;
+        foreach (DuelClient other in m_Room)
+        {
+            if (other != this) other.m_Inbox.Enqueue(message);
+        }
+    }
+
+    /// <summary>What the others sent since the last call, oldest first.</summary>
+    public List<string> Receive()
+    {
+        List<string> messages = new List<string>(m_Inbox);
+        m_Inbox.Clear();
+        return messages;
+    }
+
+    public void Leave()
+    {
+        m_Room.Remove(this);
+    }
+}
