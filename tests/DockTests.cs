@@ -23,10 +23,7 @@ public class DockTests
     /// <summary>A tap on one of the dock's objects.</summary>
     private static void Tap(string name)
     {
-        foreach (Transform child in DockFlow.I.transform.parent)
-        {
-            if (child.name == name) child.GetComponent<TapReciever>().OnPointerClick(new PointerEventData());
-        }
+        World.Child(DockFlow.I.transform.parent, name).GetComponent<TapReciever>().OnPointerClick(new PointerEventData());
     }
 
     private static string DialogText { get { return World.Get<Text>(CommonDialog.I, "m_Text").text; } }
