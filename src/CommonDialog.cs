@@ -26,7 +26,6 @@ public class CommonDialog : MonoBehaviour
         }
         I = this;
         DontDestroyOnLoad(gameObject);
-        m_PanelObj.SetActive(false);
     }
 
     public void AddText(string _text, float _time)

@@ -24,16 +24,10 @@ public static class SceneList
 
     public static GameObject Obj(string _name, Transform _parent, bool _active = true)
     {
+        // 親のないオブジェクトは中身を作り終えてから有効にする
         GameObject go = new GameObject(_name);
-        if (_parent == null)
-        {
-            go.SetActive(false);
-        }
+        go.SetActive(_parent != null && _active);
         go.transform.SetParent(_parent, false);
-        if (_parent != null)
-        {
-            go.SetActive(_active);
-        }
         return go;
     }
 
@@ -122,7 +116,7 @@ public static class SceneList
 
         GameObject dialogObj = Obj("CommonDialog", null);
         CommonDialog dialog = dialogObj.AddComponent<CommonDialog>();
-        GameObject dialogPanel = Obj("Panel", dialogObj.transform);
+        GameObject dialogPanel = Obj("Panel", dialogObj.transform, false);
         Set(dialog, "m_PanelObj", dialogPanel);
         Set(dialog, "m_Text", Txt("Text", dialogPanel.transform));
         dialogObj.SetActive(true);

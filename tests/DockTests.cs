@@ -10,13 +10,14 @@ public class DockTests
     /// <summary>The dock on a save with this cash and the dock tutorial seen.</summary>
     private static void OpenDock(int cash, bool keepSaves = false)
     {
-        World.Start(null, keepSaves);
-        if (!keepSaves)
+        if (keepSaves)
         {
-            World.Save(LOCAL_DATA.GameData, new GameData { m_Cash = cash });
-            World.Save(LOCAL_DATA.TutorialData, new TutorialData { m_TutoDock = true });
+            World.Start("Scene_Dock", keepSaves: true);
         }
-        World.Load("Scene_Dock");
+        else
+        {
+            World.StartAtDock(new GameData { m_Cash = cash });
+        }
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
     }
 

@@ -8,10 +8,7 @@ public class DuelTests
     /// <summary>DUEL pressed in the dock with the game speed at 1.2; the play scene waits for a rival.</summary>
     private static void EnterDuel()
     {
-        World.Start(null);
-        World.Save(LOCAL_DATA.TutorialData, new TutorialData { m_TutoDock = true, m_TutoMain = true });
-        World.Save(LOCAL_DATA.GameData, new GameData { m_UpgradeNum = 11 });
-        World.Load("Scene_Dock");
+        World.StartAtDock(new GameData { m_UpgradeNum = 11 });
         GameArchive.I.ChangeGameSpeed();
         DockFlow.I.PushDuel();
         World.Seconds(1f);
@@ -20,15 +17,23 @@ public class DuelTests
         Assert.Equal("Scene_Main", World.Scene);
     }
 
-    /// <summary>The rival joins, answers this player's greeting, and the duel starts.</summary>
-    private static DuelClient Meet()
+    /// <summary>The rival joins and answers this player's greeting.</summary>
+    private static DuelClient JoinRival()
     {
-        EnterDuel();
         DuelClient rival = DuelServer.Join("Rival");
         World.Seconds(0.1f);
         Assert.Equal(new List<string> { "HELLO,1500,1" }, rival.Receive());
         rival.Send("HELLO,1600,3");
-        World.Seconds(3f);
+        World.Seconds(0.1f);
+        return rival;
+    }
+
+    /// <summary>A duel whose rival is in, played into Gaming.</summary>
+    private static DuelClient Meet()
+    {
+        EnterDuel();
+        DuelClient rival = JoinRival();
+        World.Seconds(2.8f);
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Gaming));
         return rival;
     }
@@ -43,11 +48,7 @@ public class DuelTests
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.BattleWait));
         Assert.Equal(0f, Time.timeScale);
 
-        DuelClient rival = DuelServer.Join("Rival");
-        World.Seconds(0.1f);
-        Assert.Equal(new List<string> { "HELLO,1500,1" }, rival.Receive());
-        rival.Send("HELLO,1600,3");
-        World.Seconds(0.1f);
+        JoinRival();
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.ChangingStage));
         Assert.Equal(3, MultiBattleMgr.I.m_OtherBombNum);
         Assert.Equal(1500, MultiBattleMgr.I.m_MyTruePreRating);

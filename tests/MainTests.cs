@@ -10,9 +10,7 @@ public class MainTests
     /// <summary>The play scene entered from the dock, on a save with the dock tutorial seen.</summary>
     private static void Enter(System.Action setup = null, bool mainTutorialSeen = true)
     {
-        World.Start(null);
-        World.Save(LOCAL_DATA.TutorialData, new TutorialData { m_TutoDock = true, m_TutoMain = mainTutorialSeen });
-        World.Load("Scene_Dock");
+        World.StartAtDock(null, mainTutorialSeen);
         setup?.Invoke();
         World.Load("Scene_Main");
     }
@@ -24,7 +22,12 @@ public class MainTests
         World.Seconds(INTRO);
     }
 
-    private static string Log { get { return World.Get<Text>(UiMainPlayerLog.I, "m_LogText").text; } }
+    private static void NextStage(int stageNo)
+    {
+        MainManager.I.CurrentStageNo = stageNo;
+        MainFlow.I.ChangeState(MainFlow.State.ChangingStage);
+        World.Seconds(INTRO);
+    }
 
     [Fact]
     public void TheFirstIntroRunsOnUnscaledTimeIntoTheTutorial()
@@ -73,9 +76,7 @@ public class MainTests
         Assert.Empty(World.Get<List<GameObject>>(MainManager.I, "m_MoneyList"));
         Assert.Equal(1.1f, MainManager.I.StageRate, 3);
 
-        MainManager.I.CurrentStageNo = CommonDefine.EASY_END_STAGE + 1;
-        MainFlow.I.ChangeState(MainFlow.State.ChangingStage);
-        World.Seconds(INTRO);
+        NextStage(CommonDefine.EASY_END_STAGE + 1);
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Result));
     }
 
@@ -88,13 +89,9 @@ public class MainTests
         GameArchive.I.SetDifficulty(DIFFICULTY.StarFighter);
         World.Seconds(INTRO);
 
-        MainManager.I.CurrentStageNo = CommonDefine.EASY_END_STAGE + 1;
-        MainFlow.I.ChangeState(MainFlow.State.ChangingStage);
-        World.Seconds(INTRO);
+        NextStage(CommonDefine.EASY_END_STAGE + 1);
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Gaming));
-        MainManager.I.CurrentStageNo = CommonDefine.NORMAL_END_STAGE + 1;
-        MainFlow.I.ChangeState(MainFlow.State.ChangingStage);
-        World.Seconds(INTRO);
+        NextStage(CommonDefine.NORMAL_END_STAGE + 1);
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Result));
     }
 

@@ -8,9 +8,7 @@ public class PlayTests
     /// <summary>A solo run of the given ship, played into Gaming at time scale 1.</summary>
     private static void Play(SHIP_TYPE ship = SHIP_TYPE.None)
     {
-        World.Start(null);
-        World.Save(LOCAL_DATA.TutorialData, new TutorialData { m_TutoDock = true, m_TutoMain = true });
-        World.Load("Scene_Dock");
+        World.StartAtDock();
         GameArchive.I.SetShipType(ship);
         World.Load("Scene_Main");
         World.Seconds(2.8f);

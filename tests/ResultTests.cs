@@ -7,10 +7,7 @@ public class ResultTests
     /// <summary>A run entered from the dock and played into Gaming.</summary>
     private static void Play(System.Action setup = null)
     {
-        World.Start(null);
-        World.Save(LOCAL_DATA.TutorialData, new TutorialData { m_TutoDock = true, m_TutoMain = true });
-        World.Save(LOCAL_DATA.GameData, new GameData { m_Cash = 100 });
-        World.Load("Scene_Dock");
+        World.StartAtDock(new GameData { m_Cash = 100 });
         GameArchive.I.SetDifficulty(DIFFICULTY.SpaceTrucker);
         setup?.Invoke();
         World.Load("Scene_Main");
