@@ -42,11 +42,9 @@ public static class SceneList
         return component;
     }
 
-    public static Text Txt(string _name, Transform _parent, string _text = "")
+    public static Text Txt(string _name, Transform _parent)
     {
-        Text text = Add<Text>(_name, _parent);
-        text.text = _text;
-        return text;
+        return Add<Text>(_name, _parent);
     }
 
     public static Image Img(string _name, Transform _parent)

@@ -36,11 +36,6 @@ namespace UnityEngine
             return Engine.Clone(original, parent, worldPositionStays);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Engine.Clone(original, null, true);
-        }
-
         public static implicit operator bool(Object o)
         {
             return o is not null && !o.m_Destroyed;

@@ -22,8 +22,6 @@ namespace UnityEngine
         private static string s_Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SpaceShooter");
         private static Store s_Store;
 
-        public static string Folder { get { return s_Folder; } }
-
         /// <summary>Points the saves at another folder; the next read loads from there.</summary>
         public static void SetFolder(string folder)
         {
@@ -57,7 +55,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Data.Ints[key] = value; Save(); }
         public static void SetFloat(string key, float value) { Data.Floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Data.Strings[key] = value; Save(); }
-        public static bool HasKey(string key) { return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key); }
     }
 
     /// <summary>Public fields to and from JSON, handed to System.Text.Json.</summary>
@@ -113,7 +110,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = clip != null; }
-        public void PlayDelayed(float delay) { Play(); }
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }
         public void Stop() { isPlaying = false; }
     }
