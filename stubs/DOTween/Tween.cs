@@ -47,7 +47,7 @@ namespace DG.Tweening
             }
             m_Elapsed = Math.Min(t, m_Duration);
             Apply(m_Duration <= 0f ? 1f : m_Elapsed / m_Duration);
-            if (t >= m_Duration)
+            if (!m_Killed && t >= m_Duration)
             {
                 m_Completed = true;
                 m_OnComplete?.Invoke();
