@@ -29,7 +29,14 @@ public class ResultTests
     public void TheResultRecordsTheRunPaysItsCashAndUnlocksTheNextShip()
     {
         Play();
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter printed = new System.IO.StringWriter();
+        System.Console.SetOut(printed);
         EndRun(200000, 500, 6);
+        System.Console.SetOut(console);
+        // 実績とリーダーボードへの報告
+        Assert.Contains("Social: progress SurvivePlanet15 33.3", printed.ToString());
+        Assert.Contains("Social: score NewHighscore 200000", printed.ToString());
         Assert.Equal(0f, Time.timeScale);
         World.Seconds(1f);
         Assert.False(World.Get<GameObject>(UiResult.I, "m_MainPanel").activeSelf);
