@@ -67,7 +67,7 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
     {
         PaletteData palette = m_DefaultPalette;
         int no = GameArchive.I.CurrentSelectPalatte;
-        if (no >= 0 && no < GameArchive.I.m_PaletteArray.Length)
+        if (no >= 0)
         {
             palette = GameArchive.I.m_PaletteArray[no];
         }
