@@ -10,8 +10,22 @@ public class BackGroundEffect : MonoBehaviour
     private Image m_Image;
     [SerializeField]
     private Sprite[] m_SpriteArray;
+    [SerializeField]
+    private ParticleSystem m_Particle;
 
     private int m_SpriteNo = 0;
+
+    private void Update()
+    {
+        if (m_CanEmit && !m_Particle.isPlaying)
+        {
+            m_Particle.Play();
+        }
+        else if (!m_CanEmit && m_Particle.isPlaying)
+        {
+            m_Particle.Stop();
+        }
+    }
 
     //次の背景へ
     public void ChangeSprite()

@@ -16,8 +16,6 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
     private Image[] m_DockMainImages;
     [SerializeField]
     private Image[] m_DockSubImages;
-    [SerializeField]
-    private PaletteData m_DefaultPalette;
 
     public enum State
     {
@@ -42,6 +40,9 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
 
         stateMachine = new StateMachine<DockFlow>();
 
+        // ドックはソロ側（対戦は UiDuelPrepare から）
+        GameArchive.I.SetBattle(false);
+
         UpdateCashText();
         ChangeDockColor();
 
@@ -62,15 +63,15 @@ public class DockFlow : StateObjectBase<DockFlow, DockFlow.State>
         m_CashText.text = LocalDataMgr.I.m_GameData.m_Cash.ToString();
     }
 
-    //選択中のパレット（-1 はデフォルト）でドックを塗る
+    //選択中のパレット（-1 はデフォルト：保存されたパレット番号）でドックを塗る
     public void ChangeDockColor()
     {
-        PaletteData palette = m_DefaultPalette;
         int no = GameArchive.I.CurrentSelectPalatte;
-        if (no >= 0)
+        if (no < 0)
         {
-            palette = GameArchive.I.m_PaletteArray[no];
+            no = LocalDataMgr.I.m_GameData.m_CurrentPaletteNo;
         }
+        PaletteData palette = GameArchive.I.m_PaletteArray[no];
         foreach (Image image in m_DockMainImages)
         {
             image.color = palette.m_MainColor;

@@ -1,4 +1,4 @@
-// 共通の列挙型（値はコードから読み取ったもの）
+// 共通の列挙型
 
 public enum SCENE { NONE, GameStart, Dock, Main }
 
@@ -35,7 +35,7 @@ public enum RANDOM_SUPPORT
     SuperDrone,
 }
 
-// GetWeaponArray の順（27 艦）
+// 自機の種類
 public enum SHIP_TYPE
 {
     None,
@@ -87,7 +87,7 @@ public enum WEAPON_TYPE
     Cannon = 14,
 }
 
-// パッシブの後にアクティブ（BuffMgr が扱うもの）
+// モジュールカードの効果（パッシブの後にアクティブ）
 public enum MODULE_CARD_EFFECT
 {
     None = 0,
@@ -131,7 +131,7 @@ public enum MODULE_CARD_EFFECT
     SendMesNice,
 }
 
-// GetEnemyValue の順
+// 敵機の種類
 public enum EnemyNo
 {
     None,

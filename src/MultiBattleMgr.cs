@@ -37,7 +37,7 @@ public class MultiBattleMgr : MonoBehaviour
             return;
         }
         m_MyTruePreRating = LocalDataMgr.I.m_RankingData.m_DuelRating;
-        m_Client = DuelServer.Join(GameArchive.I.PlayerName);
+        m_Client = DuelServer.Join(GameArchive.I.PlayerName, GameArchive.I.LockRoom);
     }
 
     private void Update()
@@ -47,7 +47,11 @@ public class MultiBattleMgr : MonoBehaviour
             return;
         }
 
-        //相手が入ったら挨拶
+        //相手が入ったら挨拶（会う前に抜けた相手の席に入った次の相手にも）
+        if (!m_Met && m_Client.Players.Count < 2)
+        {
+            m_SentHello = false;
+        }
         if (!m_SentHello && m_Client.Players.Count >= 2)
         {
             m_SentHello = true;

@@ -46,7 +46,6 @@ public static class SceneDock
         Set(dock, "m_CashText", Txt("CashText", canvas));
         Set(dock, "m_DockMainImages", new Image[] { hull, wing });
         Set(dock, "m_DockSubImages", new Image[] { frame });
-        Set(dock, "m_DefaultPalette", new PaletteData { m_MainColor = new Color(0.6f, 0.6f, 0.65f), m_SubColor = new Color(0.2f, 0.2f, 0.25f) });
 
         // ドックのボタン（タップで各パネルを開く）
         AddDockButton(canvas, "ModuleCardButton", dock.PushModuleCard);

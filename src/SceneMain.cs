@@ -35,6 +35,7 @@ public static class SceneMain
 
         BackGroundEffect backGround = Add<BackGroundEffect>("BackGroundEffect", world);
         Set(backGround, "m_Image", backGround.gameObject.AddComponent<Image>());
+        Set(backGround, "m_Particle", backGround.gameObject.AddComponent<ParticleSystem>());
         Set(backGround, "m_SpriteArray", new Sprite[] { Resources.Load<Sprite>("BackGround/BackGround01"), Resources.Load<Sprite>("BackGround/BackGround02"), Resources.Load<Sprite>("BackGround/BackGround03") });
         FollowPos backGroundFollow = backGround.gameObject.AddComponent<FollowPos>();
         Set(backGroundFollow, "m_Target", player.transform);

@@ -245,7 +245,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
         }
         else
         {
-            text = "Attached" + CommonDefine.GetRandomSupportLog() + " module to your ship!\n\n" + CommonDefine.GetRandomSupportDetailLog();            
+            text = "Attached " + CommonDefine.GetRandomSupportLog() + " module to your ship!\n\n" + CommonDefine.GetRandomSupportDetailLog();            
         }
 
         m_ResultText.text = text;

@@ -243,7 +243,6 @@ public class DockTests
         Assert.Equal(3, content.childCount);
         content.GetChild(0).GetComponent<PaletteButton>().OnPointerClick(null);
         Assert.Equal(-1, GameArchive.I.CurrentSelectPalatte);
-        Assert.NotEqual(GameArchive.I.m_PaletteArray[second].m_MainColor, HullColor);
         content.GetChild(1).GetComponent<PaletteButton>().OnPointerClick(null);
         Assert.Equal(first, GameArchive.I.CurrentSelectPalatte);
         Assert.Equal(GameArchive.I.m_PaletteArray[first].m_MainColor, HullColor);
@@ -257,10 +256,12 @@ public class DockTests
     public void TheBuyButtonHidesOnceEveryPaletteIsOwned()
     {
         World.Start(null);
-        World.Save(LOCAL_DATA.GameData, new GameData { m_Cash = 20000 });
+        World.Save(LOCAL_DATA.GameData, new GameData { m_Cash = 20000, m_CurrentPaletteNo = 2 });
         World.Save(LOCAL_DATA.TutorialData, new TutorialData { m_TutoDock = true });
         World.Save(LOCAL_DATA.HavePaletteData, new HavePaletteData { m_HavePalette = new List<int> { 0, 1, 2, 3, 4, 5, 7 } });
         World.Load("Scene_Dock");
+        // デフォルト選択中は保存されたパレット番号で塗る
+        Assert.Equal(GameArchive.I.m_PaletteArray[2].m_MainColor, HullColor);
         GameObject buyButton = World.Get<GameObject>(UiSelectPalette.I, "m_BuyButtonObj");
         Assert.True(buyButton.activeSelf);
         DockFlow.I.PushPalette();
@@ -321,7 +322,7 @@ public class DockTests
         Assert.True(UiRandomSupport.I.IsCurrentState(UiRandomSupport.State.Wait));
         Text result = World.Get<Text>(UiRandomSupport.I, "m_ResultText");
         Assert.True(result.gameObject.activeSelf);
-        Assert.Contains(CommonDefine.GetRandomSupportLog(), result.text);
+        Assert.StartsWith("Attached " + CommonDefine.GetRandomSupportLog() + " module", result.text);
         Assert.False(World.Get<GameObject>(UiRandomSupport.I, "m_WatchButtonObj").activeSelf);
 
         // 付いている間はパネルを開かない

@@ -6,10 +6,11 @@ using Xunit;
 public class DuelTests
 {
     /// <summary>DUEL pressed in the dock with the game speed at 1.2; the play scene waits for a rival.</summary>
-    private static void EnterDuel()
+    private static void EnterDuel(bool locked = false)
     {
         World.StartAtDock(new GameData { m_UpgradeNum = 11 });
         GameArchive.I.ChangeGameSpeed();
+        GameArchive.I.ChangeLockRoom(locked);
         DockFlow.I.PushDuel();
         World.Seconds(1f);
         UiDuelPrepare.I.PushDuelButton();
@@ -18,9 +19,9 @@ public class DuelTests
     }
 
     /// <summary>The rival joins and answers this player's greeting.</summary>
-    private static DuelClient JoinRival()
+    private static DuelClient JoinRival(bool locked = false)
     {
-        DuelClient rival = DuelServer.Join("Rival");
+        DuelClient rival = DuelServer.Join("Rival", locked);
         World.Seconds(0.1f);
         Assert.Equal(new List<string> { "HELLO,1500,1" }, rival.Receive());
         rival.Send("HELLO,1600,3");
@@ -48,6 +49,12 @@ public class DuelTests
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.BattleWait));
         Assert.Equal(0f, Time.timeScale);
 
+        // 挨拶に答えずに抜けた相手の席に入った次の相手も挨拶を受ける
+        DuelClient first = DuelServer.Join("First");
+        World.Seconds(0.1f);
+        Assert.Single(first.Receive());
+        first.Leave();
+        World.Seconds(0.1f);
         JoinRival();
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.ChangingStage));
         Assert.Equal(3, MultiBattleMgr.I.m_OtherBombNum);
@@ -62,6 +69,18 @@ public class DuelTests
         Assert.True(UiPause.I.IsCurrentState(UiPause.State.Wait));
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Gaming));
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void ALockedRoomMeetsOnlyLockedRivals()
+    {
+        EnterDuel(locked: true);
+        DuelClient open = DuelServer.Join("Open");
+        World.Seconds(0.1f);
+        Assert.Single(open.Players);
+        Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.BattleWait));
+        JoinRival(locked: true);
+        Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.ChangingStage));
     }
 
     [Fact]
@@ -151,6 +170,19 @@ public class DuelTests
         Assert.Equal(1, LocalDataMgr.I.m_GameData.m_LoseCount);
         Assert.Equal(2, rival.Players.Count);
         World.Seconds(3f);
+        Assert.Single(rival.Players);
+
+        // ドックに戻った後のワープはソロ
+        World.Seconds(5f);
+        UiResult.I.PushedQuit();
+        World.Seconds(1.1f);
+        Assert.Equal("Scene_Dock", World.Scene);
+        DockFlow.I.PushWarp();
+        World.Seconds(1f);
+        UiSelectDifficulty.I.PushWarpButton(0);
+        World.Seconds(1.6f);
+        Assert.Equal("Scene_Main", World.Scene);
+        Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.ChangingStage));
         Assert.Single(rival.Players);
     }
 }

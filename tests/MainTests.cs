@@ -39,12 +39,16 @@ public class MainTests
         World.Seconds(0.55f);
         Assert.Equal(20f, Camera.main.fieldOfView, 1);
         Assert.True(MainBinder.I.m_WarpEffect.isPlaying);
+        ParticleSystem backGround = MainBinder.I.m_BackGroundEffect.GetComponent<ParticleSystem>();
+        Assert.False(backGround.isPlaying);
         World.Seconds(INTRO - 0.55f);
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Tutorial));
         Assert.Equal(60f, Camera.main.fieldOfView, 1);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(MainBinder.I.m_StageObj.activeSelf);
         Assert.True(MainBinder.I.m_BackGroundEffect.m_CanEmit);
+        World.Seconds(0.1f);
+        Assert.True(backGround.isPlaying);
 
         UiMainTutorial.I.ClosePanel();
         Assert.True(MainFlow.I.IsCurrentState(MainFlow.State.Gaming));

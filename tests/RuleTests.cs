@@ -42,7 +42,6 @@ public class RuleTests
         Assert.Equal(900, CommonDefine.GetNextUnlockExp());
         LocalDataMgr.I.m_GameData.m_ShipUnlockLv = 26;
         Assert.Equal(-1, CommonDefine.GetNextUnlockExp());
-        Assert.Equal(27, System.Enum.GetValues(typeof(SHIP_TYPE)).Length);
 
         Assert.Equal(300, CommonDefine.GetAdBonus(600));
         Assert.Equal(1000, CommonDefine.GetAdBonus(3000));

@@ -1,21 +1,24 @@
 // Plain stand-in for the duel server (not rebuilt): an in-process room that relays what one player
-// sends to the other players in it, tells who is in it, and lets a player leave.
+// sends to the other players in it, tells who is in it, and lets a player leave. Locked rooms are kept
+// apart from open ones.
 using System.Collections.Generic;
 
 public static class DuelServer
 {
     private const int ROOM_SIZE = 2;
     private static readonly List<List<DuelClient>> s_Rooms = new List<List<DuelClient>>();
+    private static readonly List<List<DuelClient>> s_LockedRooms = new List<List<DuelClient>>();
 
-    /// <summary>Joins the first room with a free seat, or opens a new one.</summary>
-    public static DuelClient Join(string player)
+    /// <summary>Joins the first room with a free seat among the open or the locked ones, or opens a new one.</summary>
+    public static DuelClient Join(string player, bool locked = false)
     {
-        s_Rooms.RemoveAll(r => r.Count == 0);
-        List<DuelClient> room = s_Rooms.Find(r => r.Count < ROOM_SIZE);
+        List<List<DuelClient>> rooms = locked ? s_LockedRooms : s_Rooms;
+        rooms.RemoveAll(r => r.Count == 0);
+        List<DuelClient> room = rooms.Find(r => r.Count < ROOM_SIZE);
         if (room == null)
         {
             room = new List<DuelClient>();
-            s_Rooms.Add(room);
+            rooms.Add(room);
         }
         DuelClient client = new DuelClient(player, room);
         room.Add(client);
@@ -25,6 +28,7 @@ public static class DuelServer
     public static void Reset()
     {
         s_Rooms.Clear();
+        s_LockedRooms.Clear();
     }
 }
 

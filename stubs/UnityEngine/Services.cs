@@ -19,7 +19,7 @@ namespace UnityEngine
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
-        private static string s_Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SpaceShooter");
+        private static string s_Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "SpaceShooter");
         private static Store s_Store;
 
         /// <summary>Points the saves at another folder; the next read loads from there.</summary>
@@ -100,7 +100,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Silent: it only records what it would play.</summary>
+    /// <summary>Silent: Play only marks it playing while it has a clip; PlayOneShot does nothing.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
