@@ -142,8 +142,7 @@ public class BuffMgr : MonoBehaviour
                     return;
                 }
 
-                // The log is skipped when the rival has no bombs, but the bomb is still added
-                // locally either way.
+                // Only bombs the rival has are taken, so nothing happens when the rival has none.
                 if (MultiBattleMgr.I.m_OtherBombNum > 0)
                 {
                     if (GameArchive.I.RegionIsJapan() == true)
@@ -154,11 +153,9 @@ public class BuffMgr : MonoBehaviour
                     {
                         UiMainPlayerLog.I.SetLog("Hacked rival's Cargo!\nStole a bomb!");
                     }
-                }
 
-                // The rival side removes _value bombs only if it has at least one, so the two
-                // counts can drift apart.
-                MainManager.I.AddBomb(_value);
+                    MainManager.I.AddBomb(Mathf.Min(_value, MultiBattleMgr.I.m_OtherBombNum));
+                }
                 break;
 
             case MODULE_CARD_EFFECT.SendBoss:
@@ -432,8 +429,11 @@ public class BuffMgr : MonoBehaviour
                 {
                     //デバフバフが同じなら時間更新
                     addList = true;
-                    // Only the timer is refreshed; the entry keeps its place in the list.
+                    // The timer is refreshed and the entry keeps its place in the list. The rate
+                    // goes back to neutral, so the new value replaces the old one instead of adding.
                     m_BuffList[i].Timer = _time;
+                    if (_type == BUFF_TYPE.AllWeaponAttack) { m_BuffAllWeaponAttackRate = 1f; }
+                    if (_type == BUFF_TYPE.MoveSpeed) { m_BuffMoveSpeed = 1f; }
                 }
             }
         }

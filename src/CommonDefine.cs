@@ -33,7 +33,7 @@ public static class CommonDefine
             case SCENE.NONE:
             default:
                 Debug.LogError("存在しないシーンが渡されました");
-                return "SceneGameStart";
+                return "Scene_GameStart";
 
             case SCENE.GameStart:
                 return "Scene_GameStart";
@@ -1687,6 +1687,10 @@ public static class CommonDefine
 
             case RANDOM_SUPPORT.OverDrive:
                 retValue = "Over Drive";
+                break;
+
+            case RANDOM_SUPPORT.SuperDrone:
+                retValue = "Super Drone";
                 break;
         }
 

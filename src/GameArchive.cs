@@ -176,7 +176,7 @@ public class GameArchive : MonoBehaviour
         m_CurrentSuppport = (RANDOM_SUPPORT)PlayerPrefs.GetInt(RANDOM_SUPPORT_KEY, 0);
         m_CurrentShipType = (SHIP_TYPE)PlayerPrefs.GetInt(SHIP_TYPE_KEY, 0);
         m_LockedRoom = (PlayerPrefs.GetInt(LOCK_ROOM_KEY, 0) == 1);
-        m_VisibleEffect = true;
+        m_VisibleEffect = (PlayerPrefs.GetInt(EFFECT_SETTING, 1) == 1);
         m_CurrentGameSpeed = PlayerPrefs.GetFloat(GAME_SPEED_KEY, 1.0f);
         m_PlayerName = PlayerPrefs.GetString(PLAYER_NAME_KEY, "Player");
         m_FixityStick = (PlayerPrefs.GetInt(FIXTY_STICK, 0) == 1);

@@ -529,9 +529,10 @@ public class UiModuleCard : StateObjectBase<UiModuleCard, UiModuleCard.State> {
         if (!IsCurrentState(State.Wait)) { return; }
         if (m_SelectModuleCardButton == null) { return; }
 
-        // The open tab picks the list, and the same cap CAN_EQUIP_MODULE_CARD applies to each list
-        // separately.
-        if (m_CurrentCardType == CardModuleUiType.Passive) {
+        // The selected card's type picks the list, and the same cap CAN_EQUIP_MODULE_CARD applies
+        // to each list separately.
+        bool isPassive = !ModuleCardMaster.I.GetModuleParam(m_SelectModuleCardButton.m_ModuleCard.ModuleCardTypeNo).isActiveCard;
+        if (isPassive) {
             if (LocalDataMgr.I.m_ModuleCardData.m_SettingModuleList.Count >= CommonDefine.CAN_EQUIP_MODULE_CARD) {
                 SoundMgr.I.PlaySe(SeType.Button_NoAct);
                 return;
@@ -546,7 +547,7 @@ public class UiModuleCard : StateObjectBase<UiModuleCard, UiModuleCard.State> {
 
         SoundMgr.I.PlaySe(SeType.SetWeaponMech);
 
-        if (m_CurrentCardType == CardModuleUiType.Passive)
+        if (isPassive)
         {
             GameArchive.I.SetModuleCard(m_SelectModuleCardButton.m_ModuleCard.ListId, true);
         }
@@ -567,7 +568,7 @@ public class UiModuleCard : StateObjectBase<UiModuleCard, UiModuleCard.State> {
 
         SoundMgr.I.PlaySe(SeType.Button_Cancel);
 
-        if (m_CurrentCardType == CardModuleUiType.Passive) {
+        if (!ModuleCardMaster.I.GetModuleParam(m_SelectModuleCardButton.m_ModuleCard.ModuleCardTypeNo).isActiveCard) {
             GameArchive.I.SetModuleCard(m_SelectModuleCardButton.m_ModuleCard.ListId, false);
         }
         else

@@ -94,6 +94,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
 
         // This resets what the previous grant left visible.
         m_DetailTextObj.SetActive(true);
+        m_WatchButtonObj.SetActive(true);
         m_ResultText.gameObject.SetActive(false);
 
         m_MainPanel.localScale = Vector3.one;
@@ -157,6 +158,8 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
         }
         else
         {
+            // A reward from an earlier video must not count for this one.
+            m_GetReawrd = false;
             // The end handler is registered before Show, so the end of the video is not missed.
             AdMobReward.I.SetEndRewardedHandler(CallBackReward);        // 終了時のCallBackを登録
             AdMobReward.I.Show(RcvGetReaward, null);                      // 動画を再生

@@ -913,7 +913,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
         SoundMgr.I.PlaySe(SeType.Button_Act, 1f, 1f, 0f);
 
         // The panel is hidden and the buttons are shown only once this tween completes.
-        m_UnlockNewShipPanel.DOScale(1.0f, 0.3f).SetUpdate(true).OnComplete(() =>
+        m_UnlockNewShipPanel.DOScale(0.0f, 0.3f).SetUpdate(true).OnComplete(() =>
         {
             m_UnlockNewShipPanel.gameObject.SetActive(false);
             ButtonVisible();

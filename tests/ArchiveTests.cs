@@ -28,6 +28,7 @@ public class ArchiveTests
         GameArchive.I.ChangeLockRoom(true);
         GameArchive.I.ChangedPlayerName("Ace");
         GameArchive.I.ChangeFixityStick();
+        GameArchive.I.ChangeEffectSetting();
         Assert.False(GameArchive.I.RegionIsJapan());
         Assert.Equal(30, Application.targetFrameRate);
 
@@ -43,6 +44,7 @@ public class ArchiveTests
         Assert.True(GameArchive.I.LockRoom);
         Assert.Equal("Ace", GameArchive.I.PlayerName);
         Assert.True(GameArchive.I.FixedStick);
+        Assert.False(GameArchive.I.VisibleEffect);
     }
 
     [Fact]

@@ -182,15 +182,19 @@ public class DockTests
         Assert.Equal(new[] { 5, 2 }, LocalDataMgr.I.m_ModuleCardData.m_SettingModuleList);
         Assert.False(World.Get<GameObject>(passive[0], "m_EquipSignObj").activeSelf);
 
+        // 選んだままタブを替えても、カードの種類のリストに入る
+        passive[3].OnPointerClick(null);
         UiModuleCard.I.PushViewActivate();
         Assert.True(World.Get<GameObject>(UiModuleCard.I, "m_ActiveViewObj").activeSelf);
+        UiModuleCard.I.PushEquip();
+        Assert.Equal(new[] { 5, 2, 4 }, LocalDataMgr.I.m_ModuleCardData.m_SettingModuleList);
         CardButtons("m_ActiveButtonParent")[0].OnPointerClick(null);
         UiModuleCard.I.PushEquip();
         Assert.Equal(new[] { 7 }, LocalDataMgr.I.m_ModuleCardData.m_SettingActiveModuleList);
 
         // 保存されている
         World.Start("Scene_Dock", keepSaves: true);
-        Assert.Equal(new[] { 5, 2 }, LocalDataMgr.I.m_ModuleCardData.m_SettingModuleList);
+        Assert.Equal(new[] { 5, 2, 4 }, LocalDataMgr.I.m_ModuleCardData.m_SettingModuleList);
     }
 
     [Fact]
@@ -325,12 +329,33 @@ public class DockTests
         Assert.StartsWith("Attached " + CommonDefine.GetRandomSupportLog() + " module", result.text);
         Assert.False(World.Get<GameObject>(UiRandomSupport.I, "m_WatchButtonObj").activeSelf);
 
+        // 使い切ったら、また見られる。前の報酬は次の動画に持ち越さない
+        UiRandomSupport.I.ClosePanel();
+        World.Seconds(1f);
+        GameArchive.I.SetRandomSupport(0);
+        DockFlow.I.PushRandomSupport();
+        World.Seconds(1f);
+        Assert.True(World.Get<GameObject>(UiRandomSupport.I, "m_WatchButtonObj").activeSelf);
+        AdMobReward.I.m_WatchToEnd = false;
+        UiRandomSupport.I.PushWatch();
+        World.Seconds(0.1f);
+        Assert.Equal(RANDOM_SUPPORT.None, GameArchive.I.CurrentSupport);
+        AdMobReward.I.m_WatchToEnd = true;
+        UiRandomSupport.I.PushWatch();
+        World.Seconds(0.1f);
+        support = GameArchive.I.CurrentSupport;
+        Assert.NotEqual(RANDOM_SUPPORT.None, support);
+
         // 付いている間はパネルを開かない
         OpenDock(0, keepSaves: true);
         Assert.Equal(support, GameArchive.I.CurrentSupport);
         DockFlow.I.PushRandomSupport();
         Assert.True(DockFlow.I.IsCurrentState(DockFlow.State.Wait));
         Assert.True(UiRandomSupport.I.IsCurrentState(UiRandomSupport.State.None));
+
+        GameArchive.I.SetRandomSupport((int)RANDOM_SUPPORT.SuperDrone);
+        OpenDock(0, keepSaves: true);
+        Assert.Equal("Super Drone", World.Get<Text>(UiRandomSupport.I, "m_SupportText").text);
     }
 
     [Fact]

@@ -98,6 +98,9 @@ public class DuelTests
         rival.Send("CARD," + (int)MODULE_CARD_EFFECT.SealEnemy + ",5");
         World.Seconds(0.1f);
         Assert.Equal(0, MultiBattleMgr.I.m_OtherBombNum);
+        // 相手にボムが無ければ奪えない
+        BuffMgr.I.UseActiveCard(MODULE_CARD_EFFECT.StealBomb, 1);
+        Assert.Equal(2, MainManager.I.BombNum);
         Assert.True(BuffMgr.I.m_BuffSealedUseBomb);
         Assert.False(MultiBattleMgr.I.CanUseEnemyButton);
         Assert.Equal("...Enemy was Hacked!\nCan't Use It!", Log);

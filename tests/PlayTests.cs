@@ -45,6 +45,7 @@ public class PlayTests
         Assert.True(MainManager.I.m_SieldTranf.gameObject.activeSelf);
 
         BuffMgr.I.UseActiveCard(MODULE_CARD_EFFECT.HeavyWeapon, 30);
+        BuffMgr.I.UseActiveCard(MODULE_CARD_EFFECT.HeavyWeapon, 30);
         Assert.Equal(1.3f, BuffMgr.I.m_BuffAllWeaponAttackRate, 3);
         Assert.Equal("Heavy Attack!", Log);
         GameArchive.I.ChangeLanguageSetting();

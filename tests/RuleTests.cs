@@ -52,6 +52,6 @@ public class RuleTests
     public void UnknownSceneFallsBackToAName()
     {
         Assert.Equal("Scene_Dock", CommonDefine.GetSceneString(SCENE.Dock));
-        Assert.Equal("SceneGameStart", CommonDefine.GetSceneString(SCENE.NONE));
+        Assert.Equal("Scene_GameStart", CommonDefine.GetSceneString(SCENE.NONE));
     }
 }
