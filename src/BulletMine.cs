@@ -57,12 +57,12 @@ public class BulletMine : MonoBehaviour
 
         DOVirtual.DelayedCall(1f, () =>
         {
-            EndBmob();
+            EndBomb();
 
         }).SetUpdate(false);
     }
 
-    private void EndBmob()
+    private void EndBomb()
     {
         m_AttackColl.enabled = false;
         gameObject.SetActive(false);

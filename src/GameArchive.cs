@@ -42,7 +42,7 @@ public class GameArchive : MonoBehaviour
     private string DOUBLE_CASH = "DOUBLE_CASH";
     private FRAMERATE m_CurrentTargetFps = FRAMERATE.FPS_60;
     private QUALITY m_CurrentQuality = QUALITY.High;
-    private RANDOM_SUPPORT m_CurrentSuppport = RANDOM_SUPPORT.None;
+    private RANDOM_SUPPORT m_CurrentSupport = RANDOM_SUPPORT.None;
     private SHIP_TYPE m_CurrentShipType = SHIP_TYPE.None;
     private float m_CurrentGameSpeed = 1.0f;
 
@@ -173,7 +173,7 @@ public class GameArchive : MonoBehaviour
 
         SetResolution();
         m_ReviewPanelState = (REVIEW_STATE)PlayerPrefs.GetInt(REVIEW_STATE_KEY, 1);
-        m_CurrentSuppport = (RANDOM_SUPPORT)PlayerPrefs.GetInt(RANDOM_SUPPORT_KEY, 0);
+        m_CurrentSupport = (RANDOM_SUPPORT)PlayerPrefs.GetInt(RANDOM_SUPPORT_KEY, 0);
         m_CurrentShipType = (SHIP_TYPE)PlayerPrefs.GetInt(SHIP_TYPE_KEY, 0);
         m_LockedRoom = (PlayerPrefs.GetInt(LOCK_ROOM_KEY, 0) == 1);
         m_VisibleEffect = (PlayerPrefs.GetInt(EFFECT_SETTING, 1) == 1);
@@ -331,11 +331,11 @@ public class GameArchive : MonoBehaviour
 
 
     /// <summary>
-    /// Adds _Value, which may be negative, and clamps the total to [0, CASH_MAX] before saving.
+    /// Adds _value, which may be negative, and clamps the total to [0, CASH_MAX] before saving.
     /// </summary>
-    public void GetLostCash(int _Value)
+    public void GetLostCash(int _value)
     {
-        LocalDataMgr.I.m_GameData.m_Cash += _Value;
+        LocalDataMgr.I.m_GameData.m_Cash += _value;
         LocalDataMgr.I.m_GameData.m_Cash = Mathf.Clamp(LocalDataMgr.I.m_GameData.m_Cash, 0, CommonDefine.CASH_MAX);
         LocalDataMgr.I.Save(LOCAL_DATA.GameData);
     }
@@ -399,7 +399,7 @@ public class GameArchive : MonoBehaviour
 
     public void SetRandomSupport(int _no)
     {
-        m_CurrentSuppport = (RANDOM_SUPPORT)_no;
+        m_CurrentSupport = (RANDOM_SUPPORT)_no;
         PlayerPrefs.SetInt(RANDOM_SUPPORT_KEY, _no);
     }
 
@@ -407,7 +407,7 @@ public class GameArchive : MonoBehaviour
     public QUALITY CurrentQuality { get { return m_CurrentQuality; } }
     public bool IsBattle { get { return m_IsBattle; } }
     public STAR_SYSTEM CurrentStarSystem { get { return m_CurrentStarSystem; } }
-    public RANDOM_SUPPORT CurrentSupport { get { return m_CurrentSuppport; } }
+    public RANDOM_SUPPORT CurrentSupport { get { return m_CurrentSupport; } }
     public MODE CurrentMode { get { return m_CurrentMode; } }
     public bool IsModeMain
     {
@@ -847,13 +847,13 @@ public class GameArchive : MonoBehaviour
         // every call.
         if (m_CardRateSum ==0)
         {
-            int _hoge = Enum.GetValues(typeof(MODULE_CARD_EFFECT)).Length;
-            m_CardRateArray = new float[_hoge];
-            for (int i = 0; i < _hoge; i++)
+            int _typeLength = Enum.GetValues(typeof(MODULE_CARD_EFFECT)).Length;
+            m_CardRateArray = new float[_typeLength];
+            for (int i = 0; i < _typeLength; i++)
             {
-                float _fuga = ModuleCardMaster.I.GetModuleParam(i).FindRatePoint;
-                m_CardRateSum += _fuga;
-                m_CardRateArray[i] = _fuga;
+                float _ratePoint = ModuleCardMaster.I.GetModuleParam(i).FindRatePoint;
+                m_CardRateSum += _ratePoint;
+                m_CardRateArray[i] = _ratePoint;
             }
         }
 

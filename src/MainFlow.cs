@@ -308,14 +308,14 @@ public class MainFlow : StateObjectBase<MainFlow, MainFlow.State>
 
 					// Keeps the camera's offset from the player after the player is reset to the
 					// origin. Camera (5,1,-10) and player (5,1) give (0,0,-10).
-					Vector3 tmpCourse = MainBinder.I.m_MainCameraTransf.position - MainBinder.I.m_PlayerTransf.position;
-					tmpCourse.z = -10;
+					Vector3 cameraOffset = MainBinder.I.m_MainCameraTransf.position - MainBinder.I.m_PlayerTransf.position;
+					cameraOffset.z = -10;
 
 					PlayerControler.I.gameObject.SetActive(false);
 					MainBinder.I.m_PlayerTransf.position = Vector2.zero;
 					PlayerControler.I.gameObject.SetActive(true);
 					
-					MainBinder.I.m_MainCameraTransf.position = tmpCourse;
+					MainBinder.I.m_MainCameraTransf.position = cameraOffset;
 					MainBinder.I.m_WallObj.localPosition = new Vector3(0, 0, 600);
 
 					MainBinder.I.m_WarpEffect.Play();

@@ -23,7 +23,7 @@ public class UiDuelPrepare : StateObjectBase<UiDuelPrepare, UiDuelPrepare.State>
     [SerializeField]
     private RectTransform m_ContentRect;
 
-    private bool m_GetReawrd = false;
+    private bool m_GetReward = false;
     private bool m_CanDuel = false;
 
     private void Awake()

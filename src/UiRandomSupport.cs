@@ -33,7 +33,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     /// <summary>
     /// Set by RcvGetReaward when the ad reports a reward. It is read when the video ends.
     /// </summary>
-    private bool m_GetReawrd = false;
+    private bool m_GetReward = false;
 
     public enum State
     {
@@ -159,7 +159,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
         else
         {
             // A reward from an earlier video must not count for this one.
-            m_GetReawrd = false;
+            m_GetReward = false;
             // The end handler is registered before Show, so the end of the video is not missed.
             AdMobReward.I.SetEndRewardedHandler(CallBackReward);        // 終了時のCallBackを登録
             AdMobReward.I.Show(RcvGetReaward, null);                      // 動画を再生
@@ -171,7 +171,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     /// </summary>
     public void RcvGetReaward()
     {
-        m_GetReawrd = true;
+        m_GetReward = true;
     }
 
     /// <summary>
@@ -181,7 +181,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
     {
         // Only a reported reward grants the module. Otherwise the player is told and returned to
         // Wait to try again.
-        if (m_GetReawrd)
+        if (m_GetReward)
         {
             FuncGetSupport();
         }

@@ -74,7 +74,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
     private bool m_IsHighScorePlanet = false;
 
     /// <summary> 広告視聴完了判定. </summary>
-    private bool m_GetReawrd = false;
+    private bool m_GetReward = false;
 
     /// <summary> 表示する広告ボーナスの値. </summary>
     private int m_AdBonus = 300;
@@ -562,44 +562,44 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
             // Progress is the stored best divided by the goal. A best of 150000 reports 0.5 toward
             // 300000. The records above must be updated before this point so that this round
             // counts.
-            float set01 = LocalDataMgr.I.m_RankingData.NewHighYoyageScore / 300000.0f;
-            RankingUtility.ReportProgress(ACHIEVEMENT.VoyageScore300000, set01);
+            float progress300000 = LocalDataMgr.I.m_RankingData.NewHighYoyageScore / 300000.0f;
+            RankingUtility.ReportProgress(ACHIEVEMENT.VoyageScore300000, progress300000);
 
-            float set02 = LocalDataMgr.I.m_RankingData.NewHighYoyageScore / 500000.0f;
-            RankingUtility.ReportProgress(ACHIEVEMENT.VoyageScore500000, set02);
+            float progress500000 = LocalDataMgr.I.m_RankingData.NewHighYoyageScore / 500000.0f;
+            RankingUtility.ReportProgress(ACHIEVEMENT.VoyageScore500000, progress500000);
 
-            float set03 = LocalDataMgr.I.m_GameData.m_RescueNum / 100.0f;
-            RankingUtility.ReportProgress(ACHIEVEMENT.Rescue100Human, set03);
+            float rescueProgress = LocalDataMgr.I.m_GameData.m_RescueNum / 100.0f;
+            RankingUtility.ReportProgress(ACHIEVEMENT.Rescue100Human, rescueProgress);
         }
         else if (GameArchive.I.IsModeMain && !GameArchive.I.IsBattle)
         {
             // SURVIVEモードの実績解放.
-            float set01 = LocalDataMgr.I.m_RankingData.NewHighscore / 500000.0f;
-            RankingUtility.ReportProgress(ACHIEVEMENT.SurviveScore500000, set01);
+            float progress500000 = LocalDataMgr.I.m_RankingData.NewHighscore / 500000.0f;
+            RankingUtility.ReportProgress(ACHIEVEMENT.SurviveScore500000, progress500000);
 
-            float set02 = LocalDataMgr.I.m_RankingData.NewHighscore / 1000000.0f;
-            RankingUtility.ReportProgress(ACHIEVEMENT.SurviveScore1000000, set02);
+            float progress1000000 = LocalDataMgr.I.m_RankingData.NewHighscore / 1000000.0f;
+            RankingUtility.ReportProgress(ACHIEVEMENT.SurviveScore1000000, progress1000000);
 
-            float set03 = LocalDataMgr.I.m_RankingData.NewHighscore / 2000000.0f;
-            RankingUtility.ReportProgress(ACHIEVEMENT.SurviveScore2000000, set03);
+            float progress2000000 = LocalDataMgr.I.m_RankingData.NewHighscore / 2000000.0f;
+            RankingUtility.ReportProgress(ACHIEVEMENT.SurviveScore2000000, progress2000000);
 
             if (GameArchive.I.CurrentStarSystem == STAR_SYSTEM.Maqula)
             {
                 // 攻略した惑星数でのカウント.
-                float set04 = LocalDataMgr.I.m_RankingData.NewSurvivePlanet / 15.0f;
-                RankingUtility.ReportProgress(ACHIEVEMENT.SurvivePlanet15, set04);
+                float planetProgress15 = LocalDataMgr.I.m_RankingData.NewSurvivePlanet / 15.0f;
+                RankingUtility.ReportProgress(ACHIEVEMENT.SurvivePlanet15, planetProgress15);
 
-                float set05 = LocalDataMgr.I.m_RankingData.NewSurvivePlanet / 20.0f;
-                RankingUtility.ReportProgress(ACHIEVEMENT.SurvivePlanet20, set05);
+                float planetProgress20 = LocalDataMgr.I.m_RankingData.NewSurvivePlanet / 20.0f;
+                RankingUtility.ReportProgress(ACHIEVEMENT.SurvivePlanet20, planetProgress20);
 
-                float set06 = LocalDataMgr.I.m_RankingData.NewSurvivePlanet / 25.0f;
-                RankingUtility.ReportProgress(ACHIEVEMENT.SurvivePlanet25, set06);
+                float planetProgress25 = LocalDataMgr.I.m_RankingData.NewSurvivePlanet / 25.0f;
+                RankingUtility.ReportProgress(ACHIEVEMENT.SurvivePlanet25, planetProgress25);
             }
         }
 
         // 全モード共通の実績解放.
-        float set07 = LocalDataMgr.I.m_GameData.m_KillBossNum / 25.0f;
-        RankingUtility.ReportProgress(ACHIEVEMENT.Hunt25BigWarship, set07);
+        float huntProgress = LocalDataMgr.I.m_GameData.m_KillBossNum / 25.0f;
+        RankingUtility.ReportProgress(ACHIEVEMENT.Hunt25BigWarship, huntProgress);
 
         // ローカルのランキングの最大記録を保存.
         RankingUtility.ReportScore();
@@ -1152,7 +1152,7 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
     /// </summary>
     public void RcvGetReaward()
     {
-        m_GetReawrd = true;
+        m_GetReward = true;
     }
 
     /// <summary>
@@ -1160,25 +1160,25 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
     /// </summary>
     public void AfterWatchedVideo()
     {
-        // m_GetReawrd is only set by RcvGetReaward. Without it, the player gets a message instead
+        // m_GetReward is only set by RcvGetReaward. Without it, the player gets a message instead
         // of the bonus.
-        if (m_GetReawrd)
+        if (m_GetReward)
         {
             DoAdBonus();
         }
         else
         {
             // 失効用の処理.
-            string set00 = string.Empty;
+            string addText = string.Empty;
             if (GameArchive.I.RegionCode == REGION.JAPANESE)
             {
-                set00 = "報酬を受け取れませんでした。";
+                addText = "報酬を受け取れませんでした。";
             }
             else
             {
-                set00 = "Could not receive the rewards.";
+                addText = "Could not receive the rewards.";
             }
-            CommonDialog.I.AddText(set00, 3.0f);
+            CommonDialog.I.AddText(addText, 3.0f);
 
             // On the failure path, the interstitial count and timer are not reset.
             StartAddExp();

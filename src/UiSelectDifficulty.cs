@@ -16,7 +16,7 @@ public class UiSelectDifficulty : StateObjectBase<UiSelectDifficulty, UiSelectDi
     /// <summary>
     /// These flags are recomputed on every open and read by PushWarpButton.
     /// </summary>
-    private bool m_LockedstarFighter = false;
+    private bool m_LockedStarFighter = false;
     private bool m_LockedGalacticAce = false;
 
     [SerializeField]
@@ -127,7 +127,7 @@ public class UiSelectDifficulty : StateObjectBase<UiSelectDifficulty, UiSelectDi
     private void CheckUnlock()
     {
         // Both flags are reset first, so a system switch cannot keep a stale lock.
-        m_LockedstarFighter = false;
+        m_LockedStarFighter = false;
         m_LockedGalacticAce = false;
 
         // Maqula counts NewSurvivePlanet. Every other system counts NewSurvivePlanetFottun.
@@ -135,16 +135,16 @@ public class UiSelectDifficulty : StateObjectBase<UiSelectDifficulty, UiSelectDi
         {
             // A level is locked while the count is below the threshold. With a threshold of 5,
             // surviving 5 planets unlocks it.
-            m_LockedstarFighter = LocalDataMgr.I.m_RankingData.NewSurvivePlanet < CommonDefine.UNLOCK_STARFIGHTER_NUM;
+            m_LockedStarFighter = LocalDataMgr.I.m_RankingData.NewSurvivePlanet < CommonDefine.UNLOCK_STARFIGHTER_NUM;
             m_LockedGalacticAce = LocalDataMgr.I.m_RankingData.NewSurvivePlanet < CommonDefine.UNLOCK_GALACTICACE_NUM;
         }
         else
         {
-            m_LockedstarFighter = LocalDataMgr.I.m_RankingData.NewSurvivePlanetFottun < CommonDefine.UNLOCK_STARFIGHTER_NUM;
+            m_LockedStarFighter = LocalDataMgr.I.m_RankingData.NewSurvivePlanetFottun < CommonDefine.UNLOCK_STARFIGHTER_NUM;
             m_LockedGalacticAce = LocalDataMgr.I.m_RankingData.NewSurvivePlanetFottun < CommonDefine.UNLOCK_GALACTICACE_NUM;
         }
 
-        if (m_LockedstarFighter)
+        if (m_LockedStarFighter)
         {
             // 未開放
             if (GameArchive.I.RegionIsJapan())
@@ -211,7 +211,7 @@ public class UiSelectDifficulty : StateObjectBase<UiSelectDifficulty, UiSelectDi
                 successWarp = true;
                 break;
             case 1:
-                if (!m_LockedstarFighter)
+                if (!m_LockedStarFighter)
                 {
                     successWarp = true;
                     GameArchive.I.SetDifficulty(DIFFICULTY.StarFighter);
