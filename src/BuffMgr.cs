@@ -452,7 +452,7 @@ public class BuffMgr : MonoBehaviour
                 case BUFF_TYPE.AllWeaponAttack:
                     // Additive percent on a base of 1. For example, a value of 50 gives a rate of
                     // 1.5.
-                    m_BuffAllWeaponAttackRate += ((float)_value) / 100f;
+                    m_BuffAllWeaponAttackRate += _value / 100f;
 
                     if (GameArchive.I.RegionIsJapan() == true)
                     {
@@ -478,7 +478,7 @@ public class BuffMgr : MonoBehaviour
                     break;
 
                 case BUFF_TYPE.MoveSpeed:
-                    m_BuffMoveSpeed += ((float)_value) / 100f;
+                    m_BuffMoveSpeed += _value / 100f;
 
                     if (GameArchive.I.RegionIsJapan() == true)
                     {
@@ -505,7 +505,7 @@ public class BuffMgr : MonoBehaviour
             switch (_type)
             {
                 case BUFF_TYPE.AllWeaponAttack:
-                    m_BuffAllWeaponAttackRate -= ((float)_value) / 100f;
+                    m_BuffAllWeaponAttackRate -= _value / 100f;
 
                     if (GameArchive.I.RegionIsJapan() == true)
                     {
@@ -518,7 +518,7 @@ public class BuffMgr : MonoBehaviour
                     break;
 
                 case BUFF_TYPE.MoveSpeed:
-                    m_BuffMoveSpeed -= ((float)_value) / 100f;
+                    m_BuffMoveSpeed -= _value / 100f;
 
                     if (GameArchive.I.RegionIsJapan() == true)
                     {

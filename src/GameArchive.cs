@@ -413,8 +413,7 @@ public class GameArchive : MonoBehaviour
     {
         get
         {
-            bool hoge = (m_CurrentMode == MODE.Main) ? true : false;
-            return hoge;
+            return m_CurrentMode == MODE.Main;
         }
     }
     public bool IsModeVoyage
@@ -422,8 +421,7 @@ public class GameArchive : MonoBehaviour
         get
         {
 
-            bool hoge = (m_CurrentMode == MODE.Voyage) ? true : false;
-            return hoge;
+            return m_CurrentMode == MODE.Voyage;
         }
     }
 
@@ -432,8 +430,7 @@ public class GameArchive : MonoBehaviour
     {
         get
         {
-            bool hoge = (m_CurrentMode == MODE.TowardsTerra) ? true : false;
-            return hoge;
+            return m_CurrentMode == MODE.TowardsTerra;
         }
     }
     public TERRA_DISTANCE CurrentTerraDistance { get { return m_CurrentTerraDistance; } }

@@ -131,10 +131,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
 
     private void ChangeSupportText()
     {
-        RANDOM_SUPPORT support = GameArchive.I.CurrentSupport;
-        string text = CommonDefine.GetRandomSupportLog();
-
-        m_SupportText.text = text;
+        m_SupportText.text = CommonDefine.GetRandomSupportLog();
     }
 
     /// <summary>
