@@ -362,7 +362,7 @@ public class BuffMgr : MonoBehaviour
                     UiMainPlayerLog.I.SetLog("Big Enemy was Teleported!");
                 }
 
-                StageMgr.I.SpawnEnemyButtonEnemy(6);
+                StageMgr.I.SpawnEnemyButtonEnemy((int)EnemyNo.Rotater);
                 break;
 
             case MODULE_CARD_EFFECT.SendMesRival:

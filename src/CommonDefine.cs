@@ -678,9 +678,9 @@ public static class CommonDefine
     {
         get
         {
-            // A value of 0 means the shorter course. The same check picks the bonus cash count,
+            // Near is the shorter course. The same check picks the bonus cash count,
             // the cash total and the enemy interval below, so these four must agree.
-            if((int)GameArchive.I.CurrentTerraDistance == 0)//短い方が短いで合ってんだけど名前で惑わされないぞこれは
+            if(GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Near)//短い方が短いで合ってんだけど名前で惑わされないぞこれは
             {
                 return 1000.0f;
             }
@@ -695,7 +695,7 @@ public static class CommonDefine
     {
         get
         {
-            if ((int)GameArchive.I.CurrentTerraDistance == 0)
+            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Near)
             {
                 return 5;
             }
@@ -710,7 +710,7 @@ public static class CommonDefine
     {
         get
         {
-            if ((int)GameArchive.I.CurrentTerraDistance == 0)
+            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Near)
             {
                 return 1500;
             }
@@ -754,7 +754,7 @@ public static class CommonDefine
     {
         get
         {
-            if ((int)GameArchive.I.CurrentTerraDistance == 0)
+            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Near)
             {
                 return 0.45f;
             }

@@ -497,9 +497,9 @@ public class UiResult : StateObjectBase<UiResult, UiResult.State>
         }
         else if (GameArchive.I.IsModeTowardsTerra && !MainManager.I.IsPlayerDeath)
         {
-            // The distance, cast to int, chooses which record applies: zero compares with
-            // NewTerraHighScoreTime, any other value with NewTerraLongHighScoreTime.
-            if ((int)GameArchive.I.CurrentTerraDistance == 0)
+            // The distance chooses which record applies: Near compares with NewTerraHighScoreTime,
+            // any other value with NewTerraLongHighScoreTime.
+            if (GameArchive.I.CurrentTerraDistance == TERRA_DISTANCE.Near)
             {
                 // A lower time is the better Terra record. A time equal to the stored one is not
                 // counted as new.
