@@ -226,7 +226,7 @@ public class UiRandomSupport : StateObjectBase<UiRandomSupport, UiRandomSupport.
         SoundMgr.I.PlaySe(SeType.BuyUpgrade, 1.0f, 1.0f);
 
         // The int overload of Random.Range excludes the upper bound and the lower bound is 1. With
-        // five enum members this gives 1 to 4 and never 0.
+        // eleven enum members this gives 1 to 10 and never 0.
         int randNum = UnityEngine.Random.Range(1, Enum.GetValues(typeof(RANDOM_SUPPORT)).Length);
         // Hiding the button stops a second grant in the same visit.
         m_WatchButtonObj.SetActive(false);
